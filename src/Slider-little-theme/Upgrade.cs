@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Upgrade : MonoBehaviour
+{
+    void OnMouseDown()
+    {
+
+    }
+}

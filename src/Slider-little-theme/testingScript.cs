@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class TestingScript : MonoBehaviour
+{
+    [SerializeField] private string _name;
+    [SerializeField] GameObject tower;
+    // Start is called before the first frame update
+    void Start()
+    {
+        Debug.Log("started");
+    }
+    public void OnMouseDown()
+    {
+        GameObject g = tower;
+        g.SetActive(true);
+        Instantiate(g, transform.position, Quaternion.identity);
+        Color color = gameObject.GetComponent<SpriteRenderer>().color;
+        color.a = 1f;
+        gameObject.GetComponent<SpriteRenderer>().color = color;
+        Debug.Log(_name);
+    }
+
+}
