@@ -153,7 +153,11 @@ public static class Scenes
         smoke.AddComponent<BuildEffect>();
         var builder = build.AddComponent<BuildTower>();
         Set(builder, "towers", towers, "plots_obj", plot, "uIGameHandler", ui, "plotGreen_obj", plotGreen, "buildSmoke_PS", smoke.AddComponent<ParticleSystem>());
-        foreach (var t in towers) Button(t.name, build);
+        for (int i = 0; i < towers.Length; i++)
+        {
+            int towerNo = i;
+            Button(towers[i].name, build, () => builder.Build(towerNo));
+        }
         Button("Cancel", build, builder.Cancle);
 
         var spot = Obj("TestSpot", null, -4, -2);

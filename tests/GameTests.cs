@@ -257,4 +257,49 @@ public class GameTests
         Assert.Equal(new[] { "0,0", "1,0", "2,0", "0,-1", "1,-1", "2,-1" }, Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).name));
         Assert.Equal(new Vector2(-7, 6), (Vector2)Find("Grid/1,-1").transform.position);
     }
+
+    [Fact]
+    public void BuildingTakesThePriceAndPutsTheTowerOnTheSelectedPlot()
+    {
+        Start(1);
+        Engine.Click("Plots/2");
+        Assert.Equal(new Vector2(4, -2), (Vector2)Find("PlotGreen").transform.position);
+        Engine.Press("MachineBee");
+        Assert.Equal(750, Hud.Hcoins);
+        Assert.Equal(new Vector2(4, -2), (Vector2)Find("MachineBee(Clone)").transform.position);
+        Assert.Null(Find("BuildTowers"));
+        Assert.Null(Find("PlotGreen"));
+        Assert.NotNull(Find("BuildSmoke"));
+        Engine.Run(1.1f);
+        Assert.Null(Find("BuildSmoke"));
+    }
+
+    [Fact]
+    public void NothingIsBuiltWhenTheHcoinsFallShort()
+    {
+        Start(1);
+        Hud.Hcoins = 40;
+        Engine.Click("Plots/0");
+        Engine.Press("Archer");
+        Assert.Equal(40, Hud.Hcoins);
+        Assert.Null(Find("Archer(Clone)"));
+        Assert.NotNull(Find("BuildTowers"));
+    }
+
+    [Fact]
+    public void SellingRefundsByTheTowersType()
+    {
+        Start(1);
+        Engine.Click("Plots/0");
+        Engine.Press("Archer");
+        Engine.Click("Plots/1");
+        Engine.Press("Cannon");
+        Assert.Equal(850, Hud.Hcoins);
+        Engine.Click("Archer(Clone)");
+        Engine.Click("Sell");
+        Assert.Equal(875, Hud.Hcoins);
+        Engine.Click("Cannon(Clone)");
+        Engine.Click("Sell");
+        Assert.Equal(925, Hud.Hcoins);
+    }
 }

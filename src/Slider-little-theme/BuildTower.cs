@@ -77,6 +77,19 @@ public class BuildTower : MonoBehaviour
         }
     }
 
+    public void Build(int towerNo)
+    {
+        int plotNo = PlayerPrefs.GetInt("PlotSelected");
+        UpdateHcoins(towerNo);
+        if(HcoinsRest >= 0)
+        {
+            uIGameHandler.Hcoins = HcoinsRest;
+            tower = Instantiate(towers[towerNo], plots[plotNo].transform.position, Quaternion.identity);
+            BuildSmokeEffect();
+            Cancle();
+        }
+    }
+
     public void Cancle()
     {
         PlayerPrefs.SetInt("PlotSelected", -1);
