@@ -302,4 +302,18 @@ public class GameTests
         Engine.Click("Sell");
         Assert.Equal(925, Hud.Hcoins);
     }
+
+    [Fact]
+    public void AChosenLanguageIsAppliedAndAppliedAgainWhenTheMenuLoads()
+    {
+        Start(0);
+        Engine.Press("French_BT");
+        Assert.Equal(("Jouer", "Langue"), (Text("Play/Label"), Text("LanguageTitle")));
+        Assert.Equal(("Blue", "Grey"), (Find("French_BT").GetComponent<Image>().sprite.name, Find("English_BT").GetComponent<Image>().sprite.name));
+        Start(0);
+        Assert.Equal("Jouer", Text("Play/Label"));
+        Assert.Equal("Blue", Find("French_BT").GetComponent<Image>().sprite.name);
+        Engine.Press("English_BT");
+        Assert.Equal("Play", Text("Play/Label"));
+    }
 }
