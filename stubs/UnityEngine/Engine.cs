@@ -206,8 +206,9 @@ public static class Engine
     {
         frame++;
         Time.deltaTime = Step * Time.timeScale;
-        Wake(Scene());
-        var all = Behaviours(Scene());
+        var scene = Scene();
+        Wake(scene);
+        var all = Behaviours(scene);
         foreach (var b in all)
             if (!b.started && b.gameObject.activeInHierarchy)
             {
