@@ -89,7 +89,7 @@ public static class Resources
     public static Object Load(string path)
     {
         var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
-        return File.Exists(file) ? new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) } : null;
+        return File.Exists(file) ? new TextAsset { text = File.ReadAllText(file) } : null;
     }
 }
 
