@@ -59,10 +59,13 @@ public class GameTests
     [Fact]
     public void SoundSettingsAreAppliedSavedAndReadAgain()
     {
+        PlayerPrefs.DeleteAll();
         Start(0);
         Assert.Null(Find("SoundPanel"));
         Assert.Equal((60, 0), (Application.targetFrameRate, QualitySettings.vSyncCount));
+        Assert.Equal((1f, 0.5f), (AudioListener.volume, Find("Music").GetComponent<AudioSource>().volume));
         Engine.Press("Options");
+        Assert.Equal((100f, 50f, 50f), (Value("Master"), Value("SoundPanel/Music"), Value("SFX")));
         Engine.Press("Reset");
         Assert.Equal((100f, 50f, 50f), (Value("Master"), Value("SoundPanel/Music"), Value("SFX")));
         Engine.Slide("Master", 40);

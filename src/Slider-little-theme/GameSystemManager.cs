@@ -51,9 +51,9 @@ public class GameSystemManager : MonoBehaviour
 
     public void SetupSound()
     {
-        AudioListener.volume = PlayerPrefs.GetFloat("master_SD");
-        Music_aud.volume = PlayerPrefs.GetFloat("music_SD");
-        SFX_aud.volume = PlayerPrefs.GetFloat("SFX_SD");
+        AudioListener.volume = PlayerPrefs.GetFloat("master_SD", 1f);
+        Music_aud.volume = PlayerPrefs.GetFloat("music_SD", 0.5f);
+        SFX_aud.volume = PlayerPrefs.GetFloat("SFX_SD", 0.5f);
     }
 
     public void ApplySoundChanges()
@@ -73,9 +73,9 @@ public class GameSystemManager : MonoBehaviour
     }
     public void SetupSliders()
     {
-        Master_SL.value = PlayerPrefs.GetFloat("master_SD")*100;
-        Music_SL.value = PlayerPrefs.GetFloat("music_SD") * 100 ;
-        SFX_SL.value = PlayerPrefs.GetFloat("SFX_SD") * 100;
+        Master_SL.value = PlayerPrefs.GetFloat("master_SD", 1f)*100;
+        Music_SL.value = PlayerPrefs.GetFloat("music_SD", 0.5f) * 100 ;
+        SFX_SL.value = PlayerPrefs.GetFloat("SFX_SD", 0.5f) * 100;
     }
 
     void SetupTextMesh()

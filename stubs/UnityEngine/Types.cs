@@ -71,7 +71,8 @@ public static class PlayerPrefs
     static readonly Dictionary<string, object> prefs = new();
     static T Get<T>(string key, T otherwise) => prefs.TryGetValue(key, out var v) && v is T t ? t : otherwise;
     public static int GetInt(string key) => Get(key, 0);
-    public static float GetFloat(string key) => Get(key, 0f);
+    public static float GetFloat(string key, float otherwise = 0f) => Get(key, otherwise);
+    public static void DeleteAll() => prefs.Clear();
     public static string GetString(string key) => Get(key, "");
     public static void SetInt(string key, int value) => prefs[key] = value;
     public static void SetFloat(string key, float value) => prefs[key] = value;
