@@ -66,8 +66,6 @@ public class GameTests
         Assert.Equal((1f, 0.5f), (AudioListener.volume, Find("Music").GetComponent<AudioSource>().volume));
         Engine.Press("Options");
         Assert.Equal((100f, 50f, 50f), (Value("Master"), Value("SoundPanel/Music"), Value("SFX")));
-        Engine.Press("Reset");
-        Assert.Equal((100f, 50f, 50f), (Value("Master"), Value("SoundPanel/Music"), Value("SFX")));
         Engine.Slide("Master", 40);
         Engine.Slide("SoundPanel/Music", 20);
         Engine.Slide("SFX", 70);
@@ -79,6 +77,8 @@ public class GameTests
         Assert.Equal(0.4f, AudioListener.volume);
         Engine.Press("Options");
         Assert.Equal((40f, 20f, 70f), (Value("Master"), Value("SoundPanel/Music"), Value("SFX")));
+        Engine.Press("Reset");
+        Assert.Equal((100f, 50f, 50f), (Value("Master"), Value("SoundPanel/Music"), Value("SFX")));
     }
 
     [Fact]
