@@ -21,7 +21,7 @@ public class EnemySpawner : MonoBehaviour
     {
         for (int i = 0; i < 100; i++)
         {
-            enemy[i] = Instantiate(enemyPrefab) as GameObject;
+            enemy[i] = Instantiate(enemyPrefab);
             enemy[i].name = i.ToString();
             enemy[i].SetActive(false);
             enemy[i].transform.position = transform.position;

@@ -11,9 +11,8 @@ public class TestingScript : MonoBehaviour
     }
     public void OnMouseDown()
     {
-        GameObject g = tower;
-        g.SetActive(true);
-        Instantiate(g, transform.position, Quaternion.identity);
+        tower.SetActive(true);
+        Instantiate(tower, transform.position, Quaternion.identity);
         Color color = gameObject.GetComponent<SpriteRenderer>().color;
         color.a = 1f;
         gameObject.GetComponent<SpriteRenderer>().color = color;
