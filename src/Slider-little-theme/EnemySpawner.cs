@@ -19,7 +19,7 @@ public class EnemySpawner : MonoBehaviour
 
     void CreatePrefabs()
     {
-        for (int i = 0; i < 100; i++)
+        for (int i = 0; i < enemy.Length; i++)
         {
             enemy[i] = Instantiate(enemyPrefab);
             enemy[i].name = i.ToString();
@@ -31,7 +31,7 @@ public class EnemySpawner : MonoBehaviour
 
     IEnumerator Spawner()
     {
-        for (int i = 0; i < 100; i++)
+        for (int i = 0; i < enemy.Length; i++)
         {
             yield return new WaitForSeconds(0.5f);
             enemy[i].SetActive(true);
