@@ -14,9 +14,9 @@ public class AsyncLoader : MonoBehaviour
         SelectScene(selectScene);
     }
 
-    void SelectScene(int SelectScene)
+    void SelectScene(int sceneIndex)
     {
-        StartCoroutine(LoadLevelAsync(SelectScene));
+        StartCoroutine(LoadLevelAsync(sceneIndex));
         Time.timeScale = 1f;
     }
 

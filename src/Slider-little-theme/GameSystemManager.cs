@@ -35,7 +35,7 @@ public class GameSystemManager : MonoBehaviour
         SetupTextMesh();
     }
 
-    #region SystemSetuo_Section
+    #region SystemSetup_Section
     public void ChangeMaster(float master)
     {
         AudioListener.volume = master/100;

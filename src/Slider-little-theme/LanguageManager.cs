@@ -66,32 +66,32 @@ public class LanguageManager : MonoBehaviour
 
             for (i = 0; i < words.Length; i++)
             {
-                foreach (string like in words[i].Split(','))
+                foreach (string word in words[i].Split(','))
                 {
 
                     if (i == 0)
                     {
-                        MainMenu[count].text = like;
+                        MainMenu[count].text = word;
                         count++;
                     }
                     if (i == 1)
                     {
-                        Options[count].text = like;
+                        Options[count].text = word;
                         count++;
                     }
                     if (i == 2)
                     {
-                        Sound[count].text = like;
+                        Sound[count].text = word;
                         count++;
                     }
                     if (i == 3)
                     {
-                        Language[count].text = like;
+                        Language[count].text = word;
                         count++;
                     }
                     if (i == 4)
                     {
-                        Credits[count].text = like;
+                        Credits[count].text = word;
                         count++;
                     }
 
@@ -119,11 +119,11 @@ public class LanguageManager : MonoBehaviour
         }
     }
 
-    public void MarkLanguage(int markk)
+    public void MarkLanguage(int languageNo)
     {
         for (int i = 0; i < Languages_BT.Length; i++)
         {
-            if (i == markk)
+            if (i == languageNo)
             {
                 Languages_BT[i].GetComponent<Image>().sprite = spriteBlue;
             }

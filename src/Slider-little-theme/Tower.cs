@@ -155,15 +155,15 @@ public class Tower : MonoBehaviour
 
     }
 
-    void UpdateRotation(Transform enem)
+    void UpdateRotation(Transform enemy)
     {
-        Vector2 targetDiff = enem.position - transform.position;
+        Vector2 targetDiff = enemy.position - transform.position;
 
         float angle = Mathf.Atan2(targetDiff.y, targetDiff.x) * Mathf.Rad2Deg;
 
-        Quaternion targeRotation = Quaternion.Euler(0f, 0f, angle);
+        Quaternion targetRotation = Quaternion.Euler(0f, 0f, angle);
 
-        pivot.transform.rotation = Quaternion.Lerp(pivot.transform.rotation, targeRotation, rotationSpeed * Time.deltaTime);
+        pivot.transform.rotation = Quaternion.Lerp(pivot.transform.rotation, targetRotation, rotationSpeed * Time.deltaTime);
 
     }
     void GetEnemies()
